@@ -557,7 +557,7 @@ namespace Torritix.LCDriverAction
 
         protected override bool ApplyChanges(out Control errorControl, out bool showError)
         {
-            if ((tsnameErrorProvider.GetError(textBoxName) == "") && (isValidAccount == true) && (isValidPassword == true))
+            if ((tsnameErrorProvider.GetError(textBoxName) == "") && (isValidAccount == true) && (isValidPassword == true) && (epOSNames.GetError(comboBoxOSNames) == ""))
             {
                 SetProperties();
                 return base.ApplyChanges(out errorControl, out showError);
