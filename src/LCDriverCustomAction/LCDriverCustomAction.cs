@@ -26,7 +26,7 @@ namespace Torritix.LCDriverAction
         #region Class Members
 
         private string packageID = string.Empty;
-        private string actionType = string.Empty;
+        private string osName = string.Empty;
         private string installDir = string.Empty;
         private XmlDataDocument configXml = new XmlDataDocument();
         private CustomRebootUtils RebootUtils = new CustomRebootUtils();
@@ -160,7 +160,7 @@ namespace Torritix.LCDriverAction
         {
             try
             {
-                actionType = IntegrationKitUtilities.GetPropertyManagerStringProperty(propMgr, "OSName");
+                osName = IntegrationKitUtilities.GetPropertyManagerStringProperty(propMgr, "OSName");
 
                 string name = IntegrationKitUtilities.GetPropertyManagerStringProperty(propMgr, "Name");
                 if (string.IsNullOrEmpty(name) || (string.Compare(name, Torritix.LCDriverAction.Properties.Resources.LCDriverCustomActionWmiClassName) ==0))
@@ -209,7 +209,7 @@ namespace Torritix.LCDriverAction
                 ValidatePassword();
 
                 comboBoxOSNames.SelectedItem = Torritix.LCDriverAction.Properties.Resources.Text_DefaultOSName;
-                if (string.IsNullOrEmpty(actionType))
+                if (string.IsNullOrEmpty(osName))
                 {
                     MessageBox.Show(Torritix.LCDriverAction.Properties.Resources.Text_UserNotification,"Information" , MessageBoxButtons.OK, MessageBoxIcon.Information);
                     RunFirstLoadActions();
