@@ -564,9 +564,7 @@ namespace Torritix.LCDriverAction
             }
             else
             {
-                string errorMsg = string.Empty;
-                errorMsg = Torritix.LCDriverAction.Properties.Resources.CRA_Error_ApplyNotValid;
-                MessageBox.Show(errorMsg, Torritix.LCDriverAction.Properties.Resources.Text_Error, MessageBoxButtons.OK, MessageBoxIcon.Error);
+                MessageBox.Show(Torritix.LCDriverAction.Properties.Resources.CRA_Error_ApplyNotValid, Torritix.LCDriverAction.Properties.Resources.Text_Error, MessageBoxButtons.OK, MessageBoxIcon.Error);
 
                 errorControl = null;
                 showError = false;
@@ -592,13 +590,12 @@ namespace Torritix.LCDriverAction
                     return; 
                 }
 
-                object systemDialog = this;
                 // If SetDirty is present use reflection to call it
                 Type myType = Type.GetType(typeof(SmsOsdEditorPageControl).AssemblyQualifiedName);
                 MethodInfo setDirty = myType.GetMethod("SetDirty", BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public);
                 if (setDirty != null)
                 {
-                    setDirty.Invoke(systemDialog, new object[] { myFlag });
+                    setDirty.Invoke(this, new object[] { myFlag });
                 }
                 else // Else call the default method
                 {
